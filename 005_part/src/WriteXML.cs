@@ -1,0 +1,22 @@
+using System.Data;
+using System.Data.SqlClient;
+
+class WriteXML {
+    static void Main() {
+        string connectionString = "Server=203.0.113.10;Initial Catalog=Northwind;User Id=sa;Password=<PASSWORD>;Persist Security Info=False;";
+        SqlConnection cnNorthwind = new SqlConnection(connectionString);
+        cnNorthwind.Open();
+
+        string sql = "SELECT ProductName, UnitPrice FROM Products";
+        SqlDataAdapter da = new SqlDataAdapter(sql, cnNorthwind);
+        // The DataSet name becomes the root element of the written XML file.
+        DataSet ds = new DataSet("MyDataSet");
+        // Each row is written as a "Products" element; a null UnitPrice leaves that element out of
+        // the row.
+        da.Fill(ds, "Products");
+
+        //Save "Products" table to XML file.
+        ds.WriteXml(@"c:\BegCSharpDB\Chapter8_Examples\ProductsTable.xml");
+        cnNorthwind.Close();
+    }
+}
