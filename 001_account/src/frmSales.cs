@@ -647,7 +647,7 @@ namespace account
 			string strSQL="SELECT InvoiceNo,InvoiceDate,CustomerNo,Amount,CurrencyCode as Currency,"
 				+"ExchangeRate as Rate,VATAmount as VAT,GrandTotal as Total  "
 				+" FROM tblSIM Order by InvoiceDate";
-            SqlConnection sqlConn = new SqlConnection("Server=192.168.101.207;Initial Catalog=account;User Id=sa;Password=<password>;Persist Security Info=False;");
+            SqlConnection sqlConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["account"].ConnectionString);
 
 			
             SqlDataAdapter sqlAd = new SqlDataAdapter(strSQL,sqlConn);
@@ -719,7 +719,7 @@ namespace account
 
 		private void doDelete(string InvoiceNo)
 		{
-			SqlConnection sqlConn = new SqlConnection("Server=192.168.101.207;Initial Catalog=account;User Id=sa;Password=<password>;Persist Security Info=False;");
+			SqlConnection sqlConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["account"].ConnectionString);
 			SqlCommand sqlCmd = new SqlCommand("EXEC sp_delSP 2,@InvoiceNo",sqlConn);
 			sqlCmd.Parameters.AddWithValue("@InvoiceNo",InvoiceNo);
 
@@ -750,7 +750,7 @@ namespace account
 		}	
 		public void doSQL(string SQL)
 		{
-		    SqlConnection sqlConn = new SqlConnection("Server=192.168.101.207;Initial Catalog=account;User Id=sa;Password=<password>;Persist Security Info=False;");
+		    SqlConnection sqlConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["account"].ConnectionString);
 			SqlCommand sqlCmd = new SqlCommand(SQL,sqlConn);
 
             sqlConn.Open();
@@ -759,7 +759,7 @@ namespace account
 		}
 		public void doPrint(string InvoiceNo)
 		{
-            SqlConnection sqlConn = new SqlConnection("Server=192.168.101.207;Initial Catalog=account;User Id=sa;Password=<password>;Persist Security Info=False;");
+            SqlConnection sqlConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["account"].ConnectionString);
             
             SqlCommand sqlCmd = new SqlCommand("EXEC sp_tranfer 0,@InvoiceNo",sqlConn);
             sqlCmd.Parameters.AddWithValue("@InvoiceNo",InvoiceNo);
@@ -774,7 +774,7 @@ namespace account
 			{
 				string strCount="Select count(*) from tblSIM where InvoiceNo=@InvoiceNo";
 				int intRow=0;
-				SqlConnection sqlConn = new SqlConnection("Server=192.168.101.207;Initial Catalog=account;User Id=sa;Password=<password>;Persist Security Info=False;");
+				SqlConnection sqlConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["account"].ConnectionString);
 
 			
 				SqlCommand mSQL = new SqlCommand(strCount,sqlConn);
@@ -804,7 +804,7 @@ namespace account
 					+"CustomerNo,Description,Amount,CurrencyCode as Currency,"
 					+"ExchangeRate as Rate,PaymentTerm,VATAmount as VAT,DiscountAmount as Discount, GrandTotal as Total "
 					+" FROM tblSIM where InvoiceNo=@InvoiceNo Order by InvoiceDate";
-				SqlConnection sqlConn = new SqlConnection("Server=192.168.101.207;Initial Catalog=account;User Id=sa;Password=<password>;Persist Security Info=False;");
+				SqlConnection sqlConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["account"].ConnectionString);
 
 				SqlCommand sqlCmd=new SqlCommand();
 				sqlCmd.Connection=sqlConn;
@@ -843,7 +843,7 @@ namespace account
 
 		private void doShowDetail(string InvoiceNo)
 		{
-            SqlConnection sqlConn = new SqlConnection("Server=192.168.101.207;Initial Catalog=account;User Id=sa;Password=<password>;Persist Security Info=False;");
+            SqlConnection sqlConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["account"].ConnectionString);
 			try{
 				sqlConn.Open();
 				string strSelect="Select SubId as No,ItemNo,Quantity,Price,VAT,IETax,Amount from tblSID where InvoiceNo=@InvoiceNo";

@@ -6,7 +6,7 @@ class DataViewEx
 {
 	static void Main()
 	{
-		string strConn = "Server=192.168.101.207;Initial Catalog=Northwind;User Id=sa;Password=<PASSWORD>;Persist Security Info=False;";
+		string strConn = System.Configuration.ConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
 		
 		SqlConnection cnNw = new SqlConnection(strConn);
 

@@ -10,7 +10,7 @@ namespace fenreria.BeginningCSharpDatabases.Chapter03
                 SqlConnection cnn = new SqlConnection();
                 // Open gives up after 5 seconds, and the password is dropped from ConnectionString
                 // once the connection opens.
-                string args = "Server=192.168.101.207;Connection Timeout=5;Initial Catalog=tempdb;User Id=usracc;Password=<password>;Persist Security Info=False;";  //specify Login parameters
+                string args = System.Configuration.ConfigurationManager.ConnectionStrings["tempdb"].ConnectionString;  //specify Login parameters
                 cnn.ConnectionString = args;  //pass string to the ConnectionString property
 
                 try

@@ -3,7 +3,7 @@ using System.Data.SqlClient;
 
 class WriteXML {
     static void Main() {
-        string connectionString = "Server=203.0.113.10;Initial Catalog=Northwind;User Id=sa;Password=<PASSWORD>;Persist Security Info=False;";
+        string connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
         SqlConnection cnNorthwind = new SqlConnection(connectionString);
         cnNorthwind.Open();
 

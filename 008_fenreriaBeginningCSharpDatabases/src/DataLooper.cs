@@ -7,8 +7,7 @@ namespace fenreria.BeginningCSharpDatabases.Chapter04
     {
         static void Main(string[] args)
         {
-            string strcnn = "Server=192.168.101.207;" + "Initial Catalog=Northwind;" +
-            "User Id=sa;Password=<PASSWORD>;" + "Persist Security Info=False;";
+            string strcnn = System.Configuration.ConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
 
             SqlConnection cnn = new SqlConnection(strcnn);
 

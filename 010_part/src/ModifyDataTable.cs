@@ -8,7 +8,7 @@ class ModifyDataTable
 {
     static void Main()
     {
-        string connstr = "Server=192.168.101.207;Initial Catalog=Northwind;User Id=sa;Password=<password>;Persist Security Info=False;";
+        string connstr = System.Configuration.ConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
         SqlConnection conn = new SqlConnection(connstr);
         try
         {

@@ -6,7 +6,7 @@ class ReadFromDb
    static void Main(string[] args)
    {
       string connString =
-    "Server=203.0.113.10;Initial Catalog=Northwind;User Id=sa;Password=<PASSWORD>;Persist Security Info=False;";
+    System.Configuration.ConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
 
    SqlConnection conn = new
    SqlConnection(connString);

@@ -233,7 +233,7 @@ namespace fenreria.BeginningCSharpDatabases.Chapter3
 		private void cmdRollbackSQL_Click(object sender, System.EventArgs e)
 		{
 			string strCon;
-			strCon = "Server=192.168.101.207;Initial Catalog=Northwind;User Id=sa;Password=<password>;Persist Security Info=False;";
+			strCon = System.Configuration.ConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
 
 			SqlConnection conn = new SqlConnection(strCon);
 
@@ -278,7 +278,7 @@ namespace fenreria.BeginningCSharpDatabases.Chapter3
 		private void cmdCommitSQL_Click(object sender, System.EventArgs e)
 		{
 			string strCon;
-			strCon = "Server=192.168.101.207;Initial Catalog=Northwind;User Id=sa;Password=<password>;Persist Security Info=False;";
+			strCon = System.Configuration.ConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
 
 			SqlConnection conn = new SqlConnection(strCon);
 
@@ -323,7 +323,7 @@ namespace fenreria.BeginningCSharpDatabases.Chapter3
 		private void cmdOrderStillExists_Click(object sender, System.EventArgs e)
 		{
 			string strCon;
-			strCon = "Server=192.168.101.207;Initial Catalog=Northwind;User Id=sa;Password=<password>;Persist Security Info=False;";
+			strCon = System.Configuration.ConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
 
 			SqlConnection conn = new SqlConnection(strCon);
 
@@ -374,7 +374,7 @@ namespace fenreria.BeginningCSharpDatabases.Chapter3
 			// Explicitly enlist the Connection object in the transaction
 			// Then execute SQL statements doomed to either commit or rollback changes. 
 			string strCon;
-			strCon = "Server=192.168.101.207;Initial Catalog=Northwind;User Id=sa;Password=<password>;Persist Security Info=False;";
+			strCon = System.Configuration.ConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
 
 			SqlConnection conn = new SqlConnection(strCon);
 			// Opening here, before try, means a connection failure is not caught by this handler.
@@ -427,7 +427,7 @@ namespace fenreria.BeginningCSharpDatabases.Chapter3
 			// Explicitly enlist the Connection object in the transaction
 			// Then execute SQL statements doomed to either commit or rollback changes. 
 			string strCon;
-			strCon = "Server=192.168.101.207;Initial Catalog=Northwind;User Id=sa;Password=<password>;Persist Security Info=False;";
+			strCon = System.Configuration.ConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
 
 			SqlConnection conn = new SqlConnection(strCon);
 			conn.Open();
