@@ -663,6 +663,11 @@ namespace account
 		private void frmSales_Load(object sender, System.EventArgs e)
 		{
 			loaddata();
+			SqlDataAdapter sqlAd = new SqlDataAdapter("SELECT DISTINCT CustomerNo FROM tblSIM Order by CustomerNo",System.Configuration.ConfigurationManager.ConnectionStrings["account"].ConnectionString);
+			DataTable dtCust = new DataTable();
+			sqlAd.Fill(dtCust);
+			foreach (DataRow row in dtCust.Rows)
+				lstNo.Items.Add(row["CustomerNo"].ToString());
 		}
 
 		private void cmdDetail_Click(object sender, System.EventArgs e)
@@ -901,14 +906,23 @@ namespace account
 						+"Amount='"+this.txtAmount.Text+"',"
 						+"CurrencyCode='"+this.txtCurrency.Text+"',ExchangeRate='"+this.txtRate.Text+"',"
 						+"VATAmount='"+this.txtVAT.Text +"',DiscountAmount='"+this.txtDisc.Text+"',"
-						+"GrandTotal='"+this.txtTotal.Text +"',PaymentTerm='"+this.txtTerm.Text +"'" ;
+						+"GrandTotal='"+this.txtTotal.Text +"',PaymentTerm='"+this.txtTerm.Text +"'"
+						+" WHERE InvoiceNo=@InvoiceNo";
 				}
-				MessageBox.Show(str);
+				doSave(str);
 			}
 		}
 
 		public void doSave(string str)
 		{
+			SqlConnection sqlConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["account"].ConnectionString);
+			SqlCommand sqlCmd = new SqlCommand(str,sqlConn);
+			sqlCmd.Parameters.AddWithValue("@InvoiceNo",this.txtNo.Text);
+
+			sqlConn.Open();
+			sqlCmd.ExecuteNonQuery();
+			sqlConn.Close();
+			loaddata();
 		}
 
 
