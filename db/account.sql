@@ -46,11 +46,13 @@ GO
 INSERT INTO tblSIM VALUES ('INV003', '2008-02-11', 'C200', 'Office chairs', 'F12', 900, 'USD', 1, 90, 0, 990, '30 days');
 INSERT INTO tblSIM VALUES ('INV001', '2007-11-05', 'C100', 'Printer paper', 'F10', 200, 'USD', 1, 20, 10, 210, '30 days');
 INSERT INTO tblSIM VALUES ('INV002', '2008-01-20', 'C300', 'Desk lamps', 'F11', 150, 'EUR', 1.5, 15, 0, 165, '14 days');
+INSERT INTO tblSIM VALUES ('INV004', '2009-06-01', 'C100', 'Toner', 'F13', 80, 'USD', 1, 8, 0, 88, '30 days');
 
 INSERT INTO tblSID VALUES (1, 'INV001', 'PAPER-A4', 40, 5, 2, 0, 200);
 INSERT INTO tblSID VALUES (1, 'INV002', 'LAMP-01', 3, 50, 5, 0, 150);
 INSERT INTO tblSID VALUES (1, 'INV003', 'CHAIR-02', 4, 200, 8, 0, 800);
 INSERT INTO tblSID VALUES (2, 'INV003', 'CHAIR-MAT', 4, 25, 2, 0, 100);
+INSERT INTO tblSID VALUES (1, 'INV004', 'TONER-K', 2, 40, 4, 0, 80);
 GO
 -- Deletes an invoice's lines and the invoice; @Type is the caller's kind of document.
 CREATE PROCEDURE sp_delSP @Type int, @InvoiceNo nvarchar(10)
