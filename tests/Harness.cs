@@ -42,12 +42,25 @@ namespace Tests
                 Assert.Fail("the stand-in did not start: " + server.StandardError.ReadToEnd());
         }
 
+        /// <summary>
+        /// Stops the stand-in; the next StartServer starts it afresh. The pools of this process
+        /// forget their connections to it.
+        /// </summary>
+        public static void StopServer()
+        {
+            StartServer();
+            server.Kill();
+            server.WaitForExit();
+            server = null;
+            System.Data.SqlClient.SqlConnection.ClearAllPools();
+        }
+
         public static string Quote(string s)
         {
             return "\"" + s + "\"";
         }
 
-        public static Process Start(string file, string args, string dir)
+        public static Process Start(string file, string args, string dir, params string[] environment)
         {
             var info = new ProcessStartInfo(file, args)
             {
@@ -57,15 +70,17 @@ namespace Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
             };
+            foreach (var variable in environment)
+                info.EnvironmentVariables[variable.Split('=')[0]] = variable.Substring(variable.IndexOf('=') + 1);
             return Process.Start(info);
         }
 
         /// <summary>
         /// Runs a built console program under Mono, presses Enter, and returns what it printed.
         /// </summary>
-        public static string Run(string exe, string dir = null)
+        public static string Run(string exe, string dir = null, params string[] environment)
         {
-            var p = Start("mono", Quote(exe), dir ?? Path.GetDirectoryName(exe));
+            var p = Start("mono", Quote(exe), dir ?? Path.GetDirectoryName(exe), environment);
             p.StandardInput.WriteLine();
             p.StandardInput.Close();
             var output = p.StandardOutput.ReadToEndAsync();
