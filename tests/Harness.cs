@@ -34,7 +34,8 @@ namespace Tests
         {
             if (server != null) return;
             server = Start("dotnet", Quote(Path.Combine(Root, "stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll")) + " --db " + Quote(Path.Combine(Root, "db")), Root);
-            EventHandler stop = (s, e) => { if (!server.HasExited) server.Kill(); };
+            var started = server;
+            EventHandler stop = (s, e) => { if (!started.HasExited) started.Kill(); };
             AppDomain.CurrentDomain.DomainUnload += stop;
             AppDomain.CurrentDomain.ProcessExit += stop;
             var line = server.StandardOutput.ReadLine();

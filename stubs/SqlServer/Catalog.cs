@@ -39,14 +39,19 @@ namespace SqlServer
     /// </summary>
     class Catalogs
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "sqlserver-stand-in-" + Environment.ProcessId);
+        private readonly string folder;
         private readonly Dictionary<string, string> files = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         public readonly Dictionary<string, Dictionary<string, Procedure>> Procedures = new Dictionary<string, Dictionary<string, Procedure>>(StringComparer.OrdinalIgnoreCase);
 
-        public Catalogs(string scripts)
+        /// <summary>
+        /// The databases live in a folder of the port's, made anew at each start: only one
+        /// stand-in listens on a port.
+        /// </summary>
+        public Catalogs(string scripts, int port)
         {
+            folder = Path.Combine(Path.GetTempPath(), "sqlserver-stand-in-" + port);
+            if (Directory.Exists(folder)) Directory.Delete(folder, true);
             Directory.CreateDirectory(folder);
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => { SqliteConnection.ClearAllPools(); Directory.Delete(folder, true); };
             Create("master", "");
             Create("tempdb", "");
             foreach (var script in Directory.GetFiles(scripts, "*.sql"))

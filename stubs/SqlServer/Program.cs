@@ -26,7 +26,7 @@ namespace SqlServer
             }
             for (var dir = new DirectoryInfo(Directory.GetCurrentDirectory()); scripts == null && dir != null; dir = dir.Parent)
                 if (Directory.Exists(Path.Combine(dir.FullName, "db"))) scripts = Path.Combine(dir.FullName, "db");
-            var catalogs = new Catalogs(scripts ?? "db");
+            var catalogs = new Catalogs(scripts ?? "db", port);
             var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             new Thread(() => Browser(port)) { IsBackground = true }.Start();
