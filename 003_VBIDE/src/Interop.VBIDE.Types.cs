@@ -15,9 +15,8 @@ namespace VBIDE
     }
 
     /// <summary>
-    /// Coclass interface of the property collection, created as PropertiesClass.
+    /// Coclass interface of the property collection, implemented by PropertiesClass.
     /// </summary>
-    [CoClass(typeof(PropertiesClass))]
     public interface Properties : _Properties
     {
     }
@@ -37,10 +36,9 @@ namespace VBIDE
     }
 
     /// <summary>
-    /// Coclass interface of the members collection, created as MembersClass; Member.Collection
+    /// Coclass interface of the members collection, implemented by MembersClass; Member.Collection
     /// returns it.
     /// </summary>
-    [CoClass(typeof(MembersClass))]
     public interface Members : _Members
     {
     }
@@ -98,9 +96,8 @@ namespace VBIDE
     }
 
     /// <summary>
-    /// Coclass interface of a menu line, created as MenuLineClass; MenuItems.Add returns it.
+    /// Coclass interface of a menu line, implemented by MenuLineClass; MenuItems.Add returns it.
     /// </summary>
-    [CoClass(typeof(MenuLineClass))]
     public interface MenuLine : _MenuLine, MenuLineEvents_Event
     {
     }
@@ -129,9 +126,8 @@ namespace VBIDE
     }
 
     /// <summary>
-    /// Coclass interface of a project template, created as ProjectTemplateClass.
+    /// Coclass interface of a project template, implemented by ProjectTemplateClass.
     /// </summary>
-    [CoClass(typeof(ProjectTemplateClass))]
     public interface ProjectTemplate : _ProjectTemplate, ProjectTemplateEvents_Event
     {
     }

@@ -175,7 +175,6 @@ namespace SqlServer
                 switch (TypeOf(declared))
                 {
                     case 0x6F: return ToDate(value).ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
-                    case 0x68: return text != null && bool.TryParse(text, out var b) ? (b ? 1L : 0L) : (System.Convert.ToDouble(value, CultureInfo.InvariantCulture) != 0 ? 1L : 0L);
                     case 0x6E: return text != null && text.Trim() == "" ? 0.0 : Math.Round(System.Convert.ToDouble(value, CultureInfo.InvariantCulture), 4);
                     default: return text != null && text.Trim() == "" ? 0.0 : System.Convert.ToDouble(value, CultureInfo.InvariantCulture);
                 }
@@ -186,9 +185,7 @@ namespace SqlServer
             }
         }
 
-        private static readonly string[] DateFormats = {
-            "yyyy-MM-dd HH:mm:ss.fff", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-dd", "M/d/yyyy", "M/d/yyyy H:mm:ss",
-            "M/d/yyyy h:mm:ss tt", "d-MMM-yyyy", "d MMM yyyy", "yyyyMMdd" };
+        private static readonly string[] DateFormats = { "yyyy-MM-dd HH:mm:ss.fff", "yyyy-MM-dd", "M/d/yyyy", "d-MMM-yyyy" };
 
         public static DateTime ToDate(object value)
         {
@@ -248,8 +245,6 @@ namespace SqlServer
                     }
                     catch (SqliteException e)
                     {
-                        var inner = e.InnerException as SqlError;
-                        if (inner != null) throw inner;
                         throw new SqlError(e.Message.Contains("constraint") ? 547 : 50000, e.Message);
                     }
                 }
@@ -292,15 +287,14 @@ namespace SqlServer
             }
         }
 
+        /// <summary>
+        /// An argument of EXEC: a parameter of the batch, or a whole number.
+        /// </summary>
         private static object Argument(string arg, Dictionary<string, object> parameters)
         {
             object value;
             if (arg.StartsWith("@")) return parameters.TryGetValue(arg, out value) ? value : null;
-            if (arg.StartsWith("'")) return arg.Substring(1, arg.Length - 2).Replace("''", "'");
-            if (arg.Equals("NULL", StringComparison.OrdinalIgnoreCase)) return null;
-            long n;
-            if (long.TryParse(arg, out n)) return n;
-            return double.Parse(arg, CultureInfo.InvariantCulture);
+            return long.Parse(arg, CultureInfo.InvariantCulture);
         }
 
         /// <summary>

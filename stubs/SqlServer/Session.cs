@@ -161,57 +161,25 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// A parameter's TYPE_INFO and value, for the types the parts send: integers, floats,
-        /// strings (PLP ones too).
+        /// A parameter's TYPE_INFO and value, for the types the parts send: int and nvarchar.
         /// </summary>
         private static object Value(byte[] d, ref int pos)
         {
             byte type = d[pos++];
             int len;
-            switch (type)
+            if (type == 0x26)
             {
-                case 0x30: return (long)d[pos++];
-                case 0x34: pos += 2; return (long)BitConverter.ToInt16(d, pos - 2);
-                case 0x38: pos += 4; return (long)BitConverter.ToInt32(d, pos - 4);
-                case 0x7F: pos += 8; return BitConverter.ToInt64(d, pos - 8);
-                case 0x3E: pos += 8; return BitConverter.ToDouble(d, pos - 8);
-                case 0x26: case 0x68: case 0x6D:
-                    pos++;
-                    len = d[pos++];
-                    pos += len;
-                    if (len == 0) return null;
-                    if (type == 0x6D) return len == 4 ? BitConverter.ToSingle(d, pos - 4) : BitConverter.ToDouble(d, pos - 8);
-                    return len == 1 ? d[pos - 1] : len == 2 ? BitConverter.ToInt16(d, pos - 2) : len == 4 ? BitConverter.ToInt32(d, pos - 4) : BitConverter.ToInt64(d, pos - 8);
-                case 0xE7: case 0xEF: case 0xA7: case 0xAF:
-                    int max = d[pos] | d[pos + 1] << 8;
-                    pos += 7;
-                    var bytes = new MemoryStream();
-                    if (max == 0xFFFF)
-                    {
-                        if (BitConverter.ToInt64(d, pos) == -1) { pos += 8; return null; }
-                        for (pos += 8; (len = BitConverter.ToInt32(d, pos)) > 0; pos += 4 + len)
-                            bytes.Write(d, pos + 4, len);
-                        pos += 4;
-                    }
-                    else
-                    {
-                        len = d[pos] | d[pos + 1] << 8;
-                        pos += 2;
-                        if (len == 0xFFFF) return null;
-                        bytes.Write(d, pos, len);
-                        pos += len;
-                    }
-                    return type == 0xE7 || type == 0xEF ? Encoding.Unicode.GetString(bytes.ToArray()) : Encoding.Latin1.GetString(bytes.ToArray());
-                case 0x63: case 0x23:
-                    pos += 9;
-                    len = BitConverter.ToInt32(d, pos);
-                    pos += 4;
-                    if (len == -1) return null;
-                    pos += len;
-                    return type == 0x63 ? Encoding.Unicode.GetString(d, pos - len, len) : Encoding.Latin1.GetString(d, pos - len, len);
-                default:
-                    throw new SqlError(8016, "The stand-in does not take parameters of TDS type 0x" + type.ToString("X2") + ".");
+                len = d[pos + 1];
+                pos += 2 + len;
+                return len == 0 ? null : len == 8 ? BitConverter.ToInt64(d, pos - 8) : (object)BitConverter.ToInt32(d, pos - 4);
             }
+            if (type != 0xE7)
+                throw new SqlError(8016, "The stand-in does not take parameters of TDS type 0x" + type.ToString("X2") + ".");
+            len = d[pos + 7] | d[pos + 8] << 8;
+            pos += 9;
+            if (len == 0xFFFF) return null;
+            pos += len;
+            return Encoding.Unicode.GetString(d, pos - len, len);
         }
 
         /// <summary>

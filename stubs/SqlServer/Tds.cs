@@ -112,7 +112,6 @@ namespace SqlServer
         public void Bytes(byte[] b) { w.Write(b); }
         public void Short(ushort v) { w.Write(v); }
         public void Int(int v) { w.Write(v); }
-        public void Long(long v) { w.Write(v); }
 
         public void BVarChar(string s)
         {
