@@ -12,7 +12,7 @@ namespace Tests
     /// <summary>
     /// The Accounting System on the stand-in's account catalog: the main window, Sales Management
     /// as its child, and the report window. INV001 to INV004 are seeded; INV002 is updated, INV004
-    /// deleted and INV900 added by the tests.
+    /// deleted and INV900 and INV902 added by the tests.
     /// </summary>
     public class AccountTests : IDisposable
     {
@@ -171,8 +171,23 @@ namespace Tests
             Assert.Contains("Invoice: INV003", Harness.Field<Label>(report, "lbInvoice").Text);
             Assert.Contains("Customer: C200", Harness.Field<Label>(report, "lbInvoice").Text);
             Assert.Contains("Total: 990.0000", Harness.Field<Label>(report, "lbTotals").Text);
-            var lines = (DataSet)Harness.Field<DataGrid>(report, "dgLines").DataSource;
-            Assert.Equal(2, lines.Tables[1].Rows.Count);
+            var lines = (DataView)Harness.Field<DataGrid>(report, "dgLines").DataSource;
+            Assert.Equal(2, lines.Count);
+            report.Dispose();
+        }
+
+        [Fact]
+        public void PrintOpensTheReportOfAnInvoiceSavedWithoutLines()
+        {
+            Click("cmdNew");
+            Fill("INV902", "12/13/2009", "C400", "F92", "1", "0", "5");
+            Click("cmdSave");
+            Click("cmdBack");
+            Select("INV902");
+            Assert.Empty(Click("cmdPrint"));
+            var report = Assert.Single(Application.OpenForms.OfType<frmReport>());
+            Assert.Contains("Invoice: INV902", Harness.Field<Label>(report, "lbInvoice").Text);
+            Assert.Equal(0, Harness.Field<DataGrid>(report, "dgLines").VisibleRowCount);
             report.Dispose();
         }
 

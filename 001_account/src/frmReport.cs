@@ -117,8 +117,9 @@ namespace account
 					+"    Total: "+dr["GrandTotal"]+" "+dr["CurrencyCode"];
 			}
 
-			//put data into DataGrid
-			dgLines.SetDataBinding(ds,ds.Tables[1].TableName);
+			//put data into DataGrid: read-only lines, so their list takes no new rows
+			ds.Tables[1].DefaultView.AllowNew = false;
+			dgLines.SetDataBinding(ds.Tables[1].DefaultView,"");
 		}
 	}
 }
