@@ -76,6 +76,20 @@ namespace Tests
         }
 
         [Fact]
+        public void WithNoServerAnsweringBothADONETButtonsShowTheError()
+        {
+            Harness.StopServer();
+            foreach (var button in new[] { "cmdRollbackADONET", "cmdCommitADONET" })
+            {
+                var shown = Click(button, "10004", "txtOrderId2");
+                Assert.Single(shown);
+                Assert.StartsWith("Rollback Transaction: Error-TRANSACTION ROLLED BACK", shown[0]);
+            }
+            // The pool holds the failed connect for a while; the next test's server is a new one.
+            System.Data.SqlClient.SqlConnection.ClearAllPools();
+        }
+
+        [Fact]
         public void NonNumericOrderIdIsASystemError()
         {
             var shown = Click("cmdRollbackSQL", "ten");

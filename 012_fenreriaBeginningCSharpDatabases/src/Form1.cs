@@ -377,15 +377,17 @@ namespace fenreria.BeginningCSharpDatabases.Chapter3
 			strCon = System.Configuration.ConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
 
 			SqlConnection conn = new SqlConnection(strCon);
-			// Opening here, before try, means a connection failure is not caught by this handler.
-			conn.Open();
-
-			// Every command on this connection must have its Transaction set to this object while
-			// it is pending, or SqlClient refuses to run it.
-			SqlTransaction sqlTran = conn.BeginTransaction();
+			SqlTransaction sqlTran = null;
 
 			try
 			{
+				// Opening inside try lets a connection failure reach the catches.
+				conn.Open();
+
+				// Every command on this connection must have its Transaction set to this object while
+				// it is pending, or SqlClient refuses to run it.
+				sqlTran = conn.BeginTransaction();
+
 				SqlCommand cmd = conn.CreateCommand();
 				cmd.CommandType = CommandType.Text;
 				cmd.CommandText = "DELETE Orders WHERE OrderId=@OrderId";
@@ -405,7 +407,7 @@ namespace fenreria.BeginningCSharpDatabases.Chapter3
 			{
 				// Only a SqlException is rolled back explicitly. Any other failure leaves the
 				// transaction uncommitted until Close in finally discards it.
-				sqlTran.Rollback();
+				if (sqlTran != null) sqlTran.Rollback();
 				// transaction failed - handle errors here
 				MessageBox.Show("Error-TRANSACTION ROLLED BACK \n" + xSQL.Message, "Rollback Transaction");
 			}
@@ -430,12 +432,14 @@ namespace fenreria.BeginningCSharpDatabases.Chapter3
 			strCon = System.Configuration.ConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
 
 			SqlConnection conn = new SqlConnection(strCon);
-			conn.Open();
-
-			SqlTransaction sqlTran = conn.BeginTransaction();
+			SqlTransaction sqlTran = null;
 
 			try
 			{
+				conn.Open();
+
+				sqlTran = conn.BeginTransaction();
+
 				SqlCommand cmd = conn.CreateCommand();
 				cmd.CommandType = CommandType.Text;
 				// Detail lines are deleted before their order, inside the same transaction, so
@@ -462,7 +466,7 @@ namespace fenreria.BeginningCSharpDatabases.Chapter3
 			}
 			catch(SqlException xSQL)
 			{
-				sqlTran.Rollback();
+				if (sqlTran != null) sqlTran.Rollback();
 				// transaction failed - handle errors here
 				MessageBox.Show("Error-TRANSACTION ROLLED BACK \n" + xSQL.Message, "Rollback Transaction");
 			}
