@@ -347,7 +347,7 @@ namespace account
 			// calDate
 			// 
 			this.calDate.Location = new System.Drawing.Point(104, 104);
-			this.calDate.MaxDate = new System.DateTime(2010, 12, 31, 0, 0, 0, 0);
+			this.calDate.MaxDate = new System.DateTime(9998, 12, 31, 0, 0, 0, 0);
 			this.calDate.MinDate = new System.DateTime(2000, 1, 1, 0, 0, 0, 0);
 			this.calDate.Name = "calDate";
 			this.calDate.TabIndex = 13;
@@ -710,6 +710,8 @@ namespace account
 
 		private void cmdDelete_Click(object sender, System.EventArgs e)
 		{
+			if (dgView.BindingContext[dgView.DataSource,dgView.DataMember].Count==0)
+				return;
 			string str="Do you want to Delete "+dgView[dgView.CurrentCell.RowNumber,0]+"?";
 			if (MessageBox.Show(str, "Accounting System",MessageBoxButtons.YesNo,MessageBoxIcon.Question)== DialogResult.Yes)
 			{
@@ -729,8 +731,14 @@ namespace account
 			sqlCmd.Parameters.AddWithValue("@InvoiceNo",InvoiceNo);
 
 			sqlConn.Open();
-			sqlCmd.ExecuteNonQuery();
-			sqlConn.Close();
+			try
+			{
+				sqlCmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				sqlConn.Close();
+			}
 		}
 
 		private void cmdReset_Click(object sender, System.EventArgs e)
@@ -770,8 +778,14 @@ namespace account
             sqlCmd.Parameters.AddWithValue("@InvoiceNo",InvoiceNo);
 
             sqlConn.Open();
-            sqlCmd.ExecuteNonQuery();
-            sqlConn.Close();
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                sqlConn.Close();
+            }
 		}
 		public int getNo
 		{
@@ -841,7 +855,10 @@ namespace account
 				{
 					throw new Exception("The Account database could not be found by "+InvoiceNo+". ", ex);
 				}
-				sqlConn.Close();
+				finally
+				{
+					sqlConn.Close();
+				}
 
 			}
 		}
@@ -868,7 +885,10 @@ namespace account
 			{
 				throw new Exception("The Account database could not be found detail of InvoiceNo: "+InvoiceNo+". ", ex);
 			}
-			sqlConn.Close();
+			finally
+			{
+				sqlConn.Close();
+			}
 		}
 
 		private void cmdPrint_Click(object sender, System.EventArgs e)
