@@ -113,6 +113,7 @@ namespace Tests
             Assert.Equal(1, sales.getNo);
             Assert.Equal("INV900", Invoices().Last());
             Assert.Equal(new DateTime(2009, 12, 14), Scalar("SELECT InvoiceDate FROM tblSIM WHERE InvoiceNo=@InvoiceNo", "INV900"));
+            Assert.Equal("F90", Scalar("SELECT FolioNo FROM tblSIM WHERE InvoiceNo=@InvoiceNo", "INV900"));
         }
 
         [Fact]
@@ -142,7 +143,9 @@ namespace Tests
             Click("cmdDetail");
             Control<TextBox>("txtDesc").Text = "Brass desk lamps";
             Control<TextBox>("txtTotal").Text = "170";
+            Control<TextBox>("txtFolio").Text = "F21";
             Assert.Empty(Click("cmdSave"));
+            Assert.Equal("F21", Scalar("SELECT FolioNo FROM tblSIM WHERE InvoiceNo=@InvoiceNo", "INV002"));
             Assert.Equal("Brass desk lamps", Scalar("SELECT Description FROM tblSIM WHERE InvoiceNo=@InvoiceNo", "INV002"));
             Assert.Equal(170m, Scalar("SELECT GrandTotal FROM tblSIM WHERE InvoiceNo=@InvoiceNo", "INV002"));
             Assert.Equal(new DateTime(2008, 1, 20), Scalar("SELECT InvoiceDate FROM tblSIM WHERE InvoiceNo=@InvoiceNo", "INV002"));

@@ -915,9 +915,9 @@ namespace account
 				if (this.txtNo.Enabled)
 				{
 					str="INSERT INTO tblSIM (InvoiceNo,InvoiceDate,CustomerNo,Description,Amount,CurrencyCode,ExchangeRate,VATAmount,"
-						+"DiscountAmount,GrandTotal,PaymentTerm) VALUES('"+this.txtNo.Text.Replace("'","''") +"','"+this.txtDate.Text+ "','"+this.txtCS.Text
+						+"DiscountAmount,GrandTotal,PaymentTerm,FolioNo) VALUES('"+this.txtNo.Text.Replace("'","''") +"','"+this.txtDate.Text+ "','"+this.txtCS.Text
 						+"','"+this.txtDesc.Text.Replace("'","''")+"','"+this.txtAmount.Text +"','"+this.txtCurrency.Text+ "','"+this.txtRate.Text
-						+"','"+this.txtVAT.Text+"','"+this.txtDisc.Text+"','"+this.txtTotal.Text+"','"+this.txtTerm.Text+"')";
+						+"','"+this.txtVAT.Text+"','"+this.txtDisc.Text+"','"+this.txtTotal.Text+"','"+this.txtTerm.Text+"',@FolioNo)";
 				}
 				else
 				{
@@ -926,7 +926,7 @@ namespace account
 						+"Amount='"+this.txtAmount.Text+"',"
 						+"CurrencyCode='"+this.txtCurrency.Text+"',ExchangeRate='"+this.txtRate.Text+"',"
 						+"VATAmount='"+this.txtVAT.Text +"',DiscountAmount='"+this.txtDisc.Text+"',"
-						+"GrandTotal='"+this.txtTotal.Text +"',PaymentTerm='"+this.txtTerm.Text +"'"
+						+"GrandTotal='"+this.txtTotal.Text +"',PaymentTerm='"+this.txtTerm.Text +"',FolioNo=@FolioNo"
 						+" WHERE InvoiceNo=@InvoiceNo";
 				}
 				doSave(str);
@@ -938,6 +938,7 @@ namespace account
 			SqlConnection sqlConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["account"].ConnectionString);
 			SqlCommand sqlCmd = new SqlCommand(str,sqlConn);
 			sqlCmd.Parameters.AddWithValue("@InvoiceNo",this.txtNo.Text);
+			sqlCmd.Parameters.AddWithValue("@FolioNo",this.txtFolio.Text);
 
 			sqlConn.Open();
 			sqlCmd.ExecuteNonQuery();
