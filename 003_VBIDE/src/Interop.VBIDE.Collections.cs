@@ -12,7 +12,7 @@ namespace VBIDE
     /// Coclass wrapper for a property collection; Item accepts a VARIANT index, so a name or a
     /// position can be passed.
     /// </summary>
-    [TypeLibType((short)TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None), GuidAttribute("0002E18A-0000-0000-C000-000000000046"), DefaultMember("Item"), ComImport]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None), GuidAttribute("0002E18A-0000-0000-C000-000000000046"), DefaultMember("Item"), ComImport]
     public class PropertiesClass : _Properties, VBIDE.Properties, IEnumerable
     {
         [DispId(0), MethodImpl(MethodImplOptions.InternalCall)]

@@ -11,7 +11,7 @@ namespace VBIDE
     /// COM interface for one member of a code module; every property is dispatched by DispId, so
     /// the DispId values must match the type library and cannot be renumbered or reordered freely.
     /// </summary>
-    [GuidAttribute("0002E182-0000-0000-C000-000000000046"), TypeLibType((short)(TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)), ComImport, DefaultMember("Collection")]
+    [GuidAttribute("0002E182-0000-0000-C000-000000000046"), TypeLibType(TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), ComImport, DefaultMember("Collection")]
     public interface Member
     {
         /// <summary>
@@ -66,7 +66,7 @@ namespace VBIDE
     /// Coclass wrapper for the members collection; ClassInterfaceType.None means no class interface
     /// is generated and all calls go through the implemented interfaces.
     /// </summary>
-    [ClassInterface(ClassInterfaceType.None), GuidAttribute("0002E181-0000-0000-C000-000000000046"), TypeLibType((short)TypeLibTypeFlags.FCanCreate), DefaultMember("Item"), ComImport]
+    [ClassInterface(ClassInterfaceType.None), GuidAttribute("0002E181-0000-0000-C000-000000000046"), TypeLibType(TypeLibTypeFlags.FCanCreate), DefaultMember("Item"), ComImport]
     public class MembersClass : _Members, VBIDE.Members, System.Collections.IEnumerable
     {
         /// <summary>
@@ -90,7 +90,7 @@ namespace VBIDE
     /// Hidden dual collection of menu items; Item takes a string index only, unlike the
     /// VARIANT-indexed collections.
     /// </summary>
-    [TypeLibType((short)(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)), GuidAttribute("EF404E12-EDA6-101A-8DAF-00DD010F7EBB"), DefaultMember("Item"), ComImport]
+    [TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), GuidAttribute("EF404E12-EDA6-101A-8DAF-00DD010F7EBB"), DefaultMember("Item"), ComImport]
     public interface MenuItems : System.Collections.IEnumerable
     {
         [DispId(0), MethodImpl(MethodImplOptions.InternalCall)]
@@ -131,7 +131,7 @@ namespace VBIDE
     /// ComSourceInterfaces wires MenuLineEvents so the generated MenuLineEvents_Event surface can
     /// expose AfterClick as a .NET event.
     /// </summary>
-    [ComSourceInterfaces(typeof(VBIDE.MenuLineEvents)), TypeLibType((short)(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FCanCreate)), GuidAttribute("EF404E1B-EDA6-101A-8DAF-00DD010F7EBB"), DefaultMember("Caption"), ClassInterface(ClassInterfaceType.None), ComImport]
+    [ComSourceInterfaces(typeof(VBIDE.MenuLineEvents)), TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FCanCreate), GuidAttribute("EF404E1B-EDA6-101A-8DAF-00DD010F7EBB"), DefaultMember("Caption"), ClassInterface(ClassInterfaceType.None), ComImport]
     public class MenuLineClass : _MenuLine, VBIDE.MenuLine, MenuLineEvents_Event
     {
         /// <summary>
@@ -156,7 +156,7 @@ namespace VBIDE
     /// Pure IDispatch source interface; PreserveSig on AfterClick means no HRESULT translation is
     /// applied to the event call.
     /// </summary>
-    [TypeLibType((short)(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FHidden)), GuidAttribute("EF404E1A-EDA6-101A-8DAF-00DD010F7EBB"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), ComImport]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FHidden), GuidAttribute("EF404E1A-EDA6-101A-8DAF-00DD010F7EBB"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), ComImport]
     public interface MenuLineEvents
     {
         [DispId(1), PreserveSig, MethodImpl(MethodImplOptions.InternalCall)]
@@ -167,7 +167,7 @@ namespace VBIDE
     /// Project template coclass; it sources ProjectTemplateEvents for source-control notifications
     /// and pairs ConnectEvents and DisconnectEvents by handle.
     /// </summary>
-    [TypeLibType((short)(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FCanCreate)), ComSourceInterfaces(typeof(VBIDE.ProjectTemplateEvents)), GuidAttribute("32CDF9E0-1602-11CE-BFDC-08002B2B8CDA"), DefaultMember("ActiveForm"), ClassInterface(ClassInterfaceType.None), ComImport]
+    [TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FCanCreate), ComSourceInterfaces(typeof(VBIDE.ProjectTemplateEvents)), GuidAttribute("32CDF9E0-1602-11CE-BFDC-08002B2B8CDA"), DefaultMember("ActiveForm"), ClassInterface(ClassInterfaceType.None), ComImport]
     public class ProjectTemplateClass : _ProjectTemplate, VBIDE.ProjectTemplate, ProjectTemplateEvents_Event
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(101)]
@@ -240,7 +240,7 @@ namespace VBIDE
     /// DispIds 1 to 4 map CheckIn, CheckOut, Fetch and UncheckOut; a sink must answer these exact
     /// DispIds to receive the matching event.
     /// </summary>
-    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType((short)(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FHidden)), GuidAttribute("31DE1170-1602-11CE-BFDC-08002B2B8CDA"), ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FHidden), GuidAttribute("31DE1170-1602-11CE-BFDC-08002B2B8CDA"), ComImport]
     public interface ProjectTemplateEvents
     {
         [DispId(1), MethodImpl(MethodImplOptions.InternalCall), PreserveSig]

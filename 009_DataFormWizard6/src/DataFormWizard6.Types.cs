@@ -22,7 +22,7 @@ namespace DataFormWizard6 {
     [ComImport()]
     [Guid("EE2AA1EA-E6C1-11D1-BE7D-C63815000000")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeLibType(((short)(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable)))]
+    [TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable)]
     public interface __ctlWizard {
     }
     

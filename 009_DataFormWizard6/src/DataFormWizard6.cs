@@ -333,7 +333,7 @@ namespace DataFormWizard6 {
     /// </summary>
     [ComImport()]
     [Guid("EE2AA1EB-E6C1-11D1-BE7D-C63815000000")]
-    [TypeLibType(((short)(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible)))]
+    [TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible)]
     public interface _IDFExt {
         
         [DispId(1610809344)]
@@ -351,7 +351,7 @@ namespace DataFormWizard6 {
     /// Interface _ctlWizard
     /// </summary>
     [ComImport()]
-    [TypeLibType(((short)(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible)))]
+    [TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible)]
     [Guid("EE2AA1E6-E6C1-11D1-BE7D-C63815000000")]
     public interface _ctlWizard {
         
@@ -414,7 +414,7 @@ namespace DataFormWizard6 {
     /// Interface _Wizard
     /// </summary>
     [ComImport()]
-    [TypeLibType(((short)(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible)))]
+    [TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible)]
     [Guid("EE2AA1F4-E6C1-11D1-BE7D-C63815000000")]
     public interface _Wizard {
         
