@@ -60,7 +60,7 @@ namespace DataFormWizard6
                 ref tmp_guid, out pCP);
             // Reached only when FindConnectionPoint returns; if the container has no point for
             // this IID, the failure surfaces as a COMException and the sink list is never created.
-            m_ConnectionPoint = ((System.Runtime.InteropServices.UCOMIConnectionPoint)(pCP));
+            m_ConnectionPoint = pCP;
             // Create an empty collection of sink helpers.
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
