@@ -31,7 +31,7 @@ namespace account
 		private System.Windows.Forms.Label lbCust;
 		private System.Windows.Forms.Label lbDescription;
 		private System.Windows.Forms.Label lbFolio;
-		private System.Windows.Forms.Label lbCusrency;
+		private System.Windows.Forms.Label lbCurrency;
 		private System.Windows.Forms.Label lbRate;
 		private System.Windows.Forms.Label lbTerm;
 		private System.Windows.Forms.TextBox txtNo;
@@ -129,7 +129,7 @@ namespace account
 			this.txtNo = new System.Windows.Forms.TextBox();
 			this.lbTerm = new System.Windows.Forms.Label();
 			this.lbRate = new System.Windows.Forms.Label();
-			this.lbCusrency = new System.Windows.Forms.Label();
+			this.lbCurrency = new System.Windows.Forms.Label();
 			this.lbFolio = new System.Windows.Forms.Label();
 			this.lbDescription = new System.Windows.Forms.Label();
 			this.lbCust = new System.Windows.Forms.Label();
@@ -228,7 +228,7 @@ namespace account
                                                                                this.txtNo,
                                                                                this.lbTerm,
                                                                                this.lbRate,
-                                                                               this.lbCusrency,
+                                                                               this.lbCurrency,
                                                                                this.lbFolio,
                                                                                this.lbDescription,
                                                                                this.lbCust,
@@ -503,13 +503,13 @@ namespace account
 			this.lbRate.TabIndex = 9;
 			this.lbRate.Text = "Exh.Rate";
 			// 
-			// lbCusrency
+			// lbCurrency
 			// 
-			this.lbCusrency.Location = new System.Drawing.Point(312, 56);
-			this.lbCusrency.Name = "lbCusrency";
-			this.lbCusrency.Size = new System.Drawing.Size(88, 16);
-			this.lbCusrency.TabIndex = 8;
-			this.lbCusrency.Text = "Currency";
+			this.lbCurrency.Location = new System.Drawing.Point(312, 56);
+			this.lbCurrency.Name = "lbCurrency";
+			this.lbCurrency.Size = new System.Drawing.Size(88, 16);
+			this.lbCurrency.TabIndex = 8;
+			this.lbCurrency.Text = "Currency";
 			// 
 			// lbFolio
 			// 
@@ -903,11 +903,11 @@ namespace account
 		{
 			if (this.txtNo.Text=="" || this.txtDate.Text=="" || this.txtCS.Text=="" || this.txtFolio.Text=="")
 				MessageBox.Show("Some of require fields are not null. Please enter valid InvoiceNo and try again!", "Accounting System");
-			else if (isNumber(this.txtRate.Text.ToString())== false)
+			else if (isNumber(this.txtRate.Text)== false)
 				MessageBox.Show("Exchange Rate is not Numeric. Please enter valid numeric and try again!", "Accounting System");
-			else if (isNumber(this.txtDisc.Text.ToString())== false)
+			else if (isNumber(this.txtDisc.Text)== false)
 				MessageBox.Show("Discount Amount is not Numeric. Please enter valid numeric and try again!", "Accounting System");
-			else if (isNumber(this.txtVAT.Text.ToString())== false)
+			else if (isNumber(this.txtVAT.Text)== false)
 				MessageBox.Show("V.A.T is not Numeric. Please enter valid numeric and try again!", "Accounting System");
 			else
 			{
