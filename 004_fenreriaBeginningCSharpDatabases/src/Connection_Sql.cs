@@ -10,8 +10,8 @@ namespace fenreria.BeginningCSharpDatabases.Chapter03
                 SqlConnection cnn = new SqlConnection();
                 // Open gives up after 5 seconds, and the password is dropped from ConnectionString
                 // once the connection opens.
-                string args = System.Configuration.ConfigurationManager.ConnectionStrings["tempdb"].ConnectionString;  //specify Login parameters
-                cnn.ConnectionString = args;  //pass string to the ConnectionString property
+                string strcnn = System.Configuration.ConfigurationManager.ConnectionStrings["tempdb"].ConnectionString;  //specify Login parameters
+                cnn.ConnectionString = strcnn;  //pass string to the ConnectionString property
 
                 try
                 {
